@@ -13,13 +13,16 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         public static bool quit { get; internal set; }
 
+        // The components of every live object, as they are when the call begins.
+        internal static Component[] Components() { return objects.SelectMany(o => o.components).ToArray(); }
+
         public static void Frame(float deltaTime)
         {
             Time.frameCount++;
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
             SceneManager.LoadPending();
-            Component[] live = objects.SelectMany(o => o.components).ToArray();
+            Component[] live = Components();
             foreach (Component c in live)
                 if (!c.started && c != null && c.gameObject.activeInHierarchy) { c.started = true; c.Message("Start"); }
             foreach (Component c in live)
@@ -62,7 +65,7 @@ namespace UnityEngine
     {
         public static void Quit()
         {
-            foreach (Component c in Engine.objects.SelectMany(o => o.components).ToArray()) c.Message("OnApplicationQuit");
+            foreach (Component c in Engine.Components()) c.Message("OnApplicationQuit");
             Engine.quit = true;
         }
     }
