@@ -203,7 +203,7 @@ public class ExternalAndroidController : MonoBehaviour
             if (time >= 10.0f)
             {
                 Debug.LogError("First loaded scene Failed !!! ");
-                StopCoroutine(TestFirstOpen());
+                yield break;
             }
             time += Time.deltaTime;
         }

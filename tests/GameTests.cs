@@ -57,6 +57,15 @@ public class GameTests
         Assert.True(ExternalAndroidController.Inter.InitComplete);
     }
 
+    [Fact]
+    public void FirstOpenFailsOnceWhenLevelIsNotActiveInTenSeconds()
+    {
+        Start();
+        Run("wait 12;load Level;wait 2");
+        Assert.Equal(1, Count("Error: First loaded scene Failed"));
+        Assert.False(ExternalAndroidController.Inter.InitComplete);
+    }
+
     [Theory]
     [InlineData("1", "0", 1)]
     [InlineData("1", "1", 1)]
