@@ -127,8 +127,6 @@ namespace UnityEngine
             if (coroutine.Step()) Engine.coroutines.Add(coroutine);
             return coroutine;
         }
-
-        public void StopCoroutine(IEnumerator routine) { Engine.coroutines.RemoveAll(c => c.routine == routine); }
     }
 
     public sealed class Transform : Component
