@@ -217,7 +217,6 @@ public class ExternalAndroidController : MonoBehaviour
     System.Collections.IEnumerator NTController()
     {
         bool isOn = true;//防止然进入关卡
-        float count = 0.0f;
         while (true)
         {
             if (SceneManager.GetActiveScene().name == SceneName)
@@ -234,7 +233,6 @@ public class ExternalAndroidController : MonoBehaviour
                 isOn = true;
             }
             yield return new WaitForSeconds(0.2f);
-            count += Time.deltaTime;
         }
     }
     #endregion
@@ -357,10 +355,10 @@ public class ExternalAndroidController : MonoBehaviour
     //日期刷新
     public static bool isNewDay(string type)
     {
-        if (!PlayerPrefs.GetString(type).Contains(DateTime.Now.ToLongDateString().ToString()))
+        if (!PlayerPrefs.GetString(type).Contains(DateTime.Now.ToLongDateString()))
         {
             string he = PlayerPrefs.GetString(type);
-            PlayerPrefs.SetString(type, he + '/' + DateTime.Now.ToLongDateString().ToString());
+            PlayerPrefs.SetString(type, he + '/' + DateTime.Now.ToLongDateString());
             return true;
         }
         else
