@@ -357,8 +357,8 @@ public class ExternalAndroidController : MonoBehaviour
     {
         if (!PlayerPrefs.GetString(type).Contains(DateTime.Now.ToLongDateString()))
         {
-            string he = PlayerPrefs.GetString(type);
-            PlayerPrefs.SetString(type, he + '/' + DateTime.Now.ToLongDateString());
+            string dates = PlayerPrefs.GetString(type);
+            PlayerPrefs.SetString(type, dates + '/' + DateTime.Now.ToLongDateString());
             return true;
         }
         else
@@ -369,15 +369,15 @@ public class ExternalAndroidController : MonoBehaviour
     /// <summary>
     /// 返回第一次进入场景
     /// </summary>
-    /// <param name="Count"> 场景编号 </param>
+    /// <param name="sceneIndex"> 场景编号 </param>
     /// <returns></returns>
-    public bool GetOnFirstOpenScene(int Count)
+    public bool GetOnFirstOpenScene(int sceneIndex)
     {
-        if (Count == SceneManager.GetActiveScene().buildIndex)
+        if (sceneIndex == SceneManager.GetActiveScene().buildIndex)
         {
-            if (OnFirstOpenScenes[Count])
+            if (OnFirstOpenScenes[sceneIndex])
             {
-                OnFirstOpenScenes[Count] = false;
+                OnFirstOpenScenes[sceneIndex] = false;
                 Debug.Log("Unity==场景首次运行");
                 return true;
             }
@@ -385,7 +385,7 @@ public class ExternalAndroidController : MonoBehaviour
             return false;
         }
         Debug.Log("Unity==场景编号不匹配");
-        return OnFirstOpenScenes[Count];
+        return OnFirstOpenScenes[sceneIndex];
     }
     public List<bool> OnFirstOpenScenes = new List<bool>();
     #endregion
@@ -427,10 +427,10 @@ public class ExternalAndroidController : MonoBehaviour
         get {
             if (inter == null && InitController.IsRun)
             {
-                GameObject a = new GameObject();
-                a.name = "ExternalACR";
-                inter = a.AddComponent<ExternalAndroidController>();
-                DontDestroyOnLoad(a);
+                GameObject obj = new GameObject();
+                obj.name = "ExternalACR";
+                inter = obj.AddComponent<ExternalAndroidController>();
+                DontDestroyOnLoad(obj);
             }
             return inter;
         }

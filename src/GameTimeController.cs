@@ -13,11 +13,11 @@ public class GameTimeController : MonoBehaviour
         {
             if (inter == null)
             {
-                GameObject SVController = new GameObject();
-                SVController.name = "GameTimeController";
-                SVController.AddComponent<GameTimeController>();
-                DontDestroyOnLoad(SVController);
-                inter = SVController.GetComponent<GameTimeController>();
+                GameObject obj = new GameObject();
+                obj.name = "GameTimeController";
+                obj.AddComponent<GameTimeController>();
+                DontDestroyOnLoad(obj);
+                inter = obj.GetComponent<GameTimeController>();
             }
             return inter;
         }
