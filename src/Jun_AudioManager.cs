@@ -6,7 +6,7 @@ using UnityEngine;
 /// 复制这三行到要调用的位置上
 /// 下面为播放背景音乐和游戏音效
 /// Jun_AudioManager.inter.Play("background");
-/// Jun_AudioManger.inter.Play("Win");
+/// Jun_AudioManager.inter.Play("Win");
 /// 此行为静音关闭
 /// Jun_AudioManager.musiceOff = !Jun_AudioManager.musiceOff;
 /// 此行为音效关闭
